@@ -65,7 +65,7 @@ public class BlackoutFadeControl : MonoBehaviour
             case BlackoutState.READY:
                 break;
             case BlackoutState.START:
-                if (statePhaseDesc.phase == StateMachine.StateMachinePhase.STATE_ENTER)
+                if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
                 {
                     spotlight1.color = Color.black;
                     spotlight2.color = Color.black;
@@ -76,7 +76,7 @@ public class BlackoutFadeControl : MonoBehaviour
                 }
                 break;
             case BlackoutState.WAIT:
-                if (statePhaseDesc.phase == StateMachine.StateMachinePhase.STATE_ENTER)
+                if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
                 {
                     OnBlackoutInProgress();
                 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.IO;
 
 public class ErrorHandler
 {
@@ -138,10 +139,16 @@ public class ErrorHandler
 
     void AppendToFile(string logString, string stackTrace, LogType type)
     {
+        AppendToLogFile(CreateLogFromData(logString, stackTrace, type));
     }
 
     public void AppendToLogFile(string logString)
     {
+        if (File.Exists(_logFilename) && new FileInfo(_logFilename).Length >= MAX_LOGS_SIZE)
+        {
+            return;
+        }
+        File.AppendAllText(_logFilename, logString);
     }
 
     private void AppendToScreen(string logString, string stackTrace, LogType type)
@@ -187,6 +194,7 @@ public class ErrorHandler
 
     private void InitializeFileLoger()
     {
+        _logFilename = Path.Combine(Application.persistentDataPath, "log.txt");
         InitializeInternal();
     }
 

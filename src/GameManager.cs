@@ -67,14 +67,14 @@ public class GameManager
 		switch ((EGameState)statePhaseDesc.state)
 		{
 			case EGameState.IDLE:
-				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.CHANGE)
+				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
 				{
 					DebugUtils.Log("GameManager state: idle");
 				}
 				break;
 
 			case EGameState.START:
-				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.CHANGE)
+				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
 				{
 					DebugUtils.Log("GameManager state: start");
 					ChangeState(EGameState.PLAY);
@@ -82,21 +82,21 @@ public class GameManager
 				break;
 
 			case EGameState.PLAY:
-				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.CHANGE)
+				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
 				{
 					DebugUtils.Log("GameManager state: play");
 				}
 				break;
 
 			case EGameState.PAUSE:
-				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.CHANGE)
+				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
 				{
 					DebugUtils.Log("GameManager state: pause");
 				}
 				break;
 
 			case EGameState.END:
-				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.CHANGE)
+				if (statePhaseDesc.phase == StateMachine.StateMachinePhase.INIT)
 				{
 					DebugUtils.Log("GameManager state: end");
 				}

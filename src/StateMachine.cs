@@ -43,7 +43,7 @@ public class StateMachine
 
   public void Update()
   {
-    if (_timeMode == TimeMachine.TimeMode.Game)
+    if (_timeMode == TimeMachine.TimeMode.TIME_GAME)
     {
       _stateAndPhase.timeInState += Singleton.TimeMachine.deltaTimeGame;
       _stateAndPhase.timeInPhase += Singleton.TimeMachine.deltaTimeGame;

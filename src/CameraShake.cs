@@ -1,0 +1,6 @@
+/*
+ * Shakes the camera before a blackout, in the same way as ElevatorShake.
+ */
+public class CameraShake : ElevatorShake
+{
+}

@@ -123,7 +123,7 @@ public class GameController : MonoBehaviour
         SoundManager.StopMusic();
 
         scoreController.GetComponent<ScoreController>().SaveMatchResult();
-        Singleton.ScenesManager.ChangeToScene(ScenesManager.ESceneType.SCENE_SCORE);
+        Singleton.ScenesManager.ChangeToScene(ScenesManager.ESceneType.SCENE_SCORE, true);
     }
     
     void OnShakeTimeElapsed()
@@ -142,6 +142,9 @@ public class GameController : MonoBehaviour
     {
         if( Singleton.IsValid )
         {
+            MatchTimer.Terminate();
+            blackoutTimer.Terminate();
+            blackoutShakeTimer.Terminate();
             GameField.GetComponent<GameFieldControl>().OnPlayerKicked -= OnPlayerKicked;
             BlackoutCanvas.GetComponent<BlackoutFadeControl>().OnBlackoutInProgress -= OnBlackout;
         }

@@ -134,4 +134,32 @@ public class MatchTests
         Assert.Equal(stopped, GameObject.Find("Cube").transform.position);
         Assert.NotEqual(cubePosition, stopped);
     }
+
+    [Fact]
+    public void FinishedMatchLeavesNothingBehindForTheNextSelect()
+    {
+        Play.ToGame(2);
+        GameObject.Find("Arena").SendMessage("OnMatchEnded");
+        Play.Frames(2);
+        Assert.Null(GameObject.Find("GameField"));
+        Assert.Empty(Play.Bodies());
+
+        Play.Type("press Space");
+        Play.Frames(1);
+        Play.Type("press joystick button 1");
+        Play.Frames(1);
+        Play.Type("press Alpha1", "hold D", "wait 0.5", "release D");
+        Assert.True(Play.Find<CanvasGroup>("Selector1").transform.localPosition.x >= 210);
+    }
+
+    [Fact]
+    public void AbandonedMatchStopsItsTimers()
+    {
+        Play.ToGame(2);
+        GameController game = Play.Find<GameController>("Arena");
+        Assert.True(game.MatchTimer.IsTimerRunning);
+        Play.Type("click GameGUI OnButtonExitPressed");
+        Play.Frames(1);
+        Assert.False(game.MatchTimer.IsTimerRunning);
+    }
 }

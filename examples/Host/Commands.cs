@@ -52,6 +52,7 @@ public static class Commands
                 break;
             case "pause":
                 Engine.Pause(rest == "true");
+                Console.WriteLine("launch type: " + Singleton.ScenesManager.ApplicationLaunchType);
                 break;
             case "wait":
                 Wait(float.Parse(rest, CultureInfo.InvariantCulture));

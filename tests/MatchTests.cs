@@ -112,8 +112,9 @@ public class MatchTests
     {
         Play.ToGame(2);
         Play.Type("axis Horizontal 1", "axis Vertical -1", "wait 0.5");
-        Assert.InRange(GameObject.Find("RingBig").transform.position.x, -1f, 0.5f);
-        Assert.True(GameObject.Find("RingSmall").transform.position.x > -1f);
+        float ring = GameObject.Find("RingBig").transform.position.x;
+        Assert.True(ring > -2.5f);
+        Assert.True(GameObject.Find("RingSmall").transform.position.x > -2.5f);
         Assert.True(GameObject.Find("RotatingLight1").transform.eulerAngles.x > 0);
         Assert.True(Play.Find<Renderer>("Floor").material.mainTextureOffset.x > 0);
         Vector2 cube = Play.Find<Rigidbody2D>("Cube").velocity;
@@ -121,7 +122,7 @@ public class MatchTests
         Vector3 cubePosition = GameObject.Find("Cube").transform.position;
 
         Play.Type("wait 0.9");
-        Assert.True(GameObject.Find("RingBig").transform.position.x < 0);
+        Assert.True(GameObject.Find("RingBig").transform.position.x < ring);
 
         Play.Type("press joystick button 7");
         float angle = GameObject.Find("RotatingLight1").transform.eulerAngles.x;

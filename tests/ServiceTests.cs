@@ -13,6 +13,7 @@ public class ServiceTests
     [Fact]
     public void EveryLogLineReachesOnUnityLogAndTheLogFile()
     {
+        File.Delete(LogFile);
         Play.Start();
         using (new StopwatchUtil("match start"))
         {

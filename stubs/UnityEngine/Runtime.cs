@@ -2,7 +2,6 @@
  * Plain stand-in for the Unity engine, which can't run here: time, input, logging, the
  * application, the screen, the camera, resources and the parts that only hold state.
  */
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -174,17 +173,11 @@ namespace UnityEngine
         public float alpha = 1;
     }
 
+    /// <summary>Plays no animation.</summary>
     public class Animator : Behaviour
     {
-        Dictionary<string, object> _parameters;
-
-        public void SetFloat(string name, float value) { Parameters[name] = value; }
-        public void SetBool(string name, bool value) { Parameters[name] = value; }
-
-        Dictionary<string, object> Parameters
-        {
-            get { return _parameters ?? (_parameters = new Dictionary<string, object>()); }
-        }
+        public void SetFloat(string name, float value) { }
+        public void SetBool(string name, bool value) { }
     }
 
     public sealed class AsyncOperation

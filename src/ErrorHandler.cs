@@ -221,7 +221,7 @@ public class ErrorHandler
                 logText = string.Empty;
                 for (int i = 0; i < 25; ++i)
                 {
-                    if (_console.CurrentIndex - i > 0)
+                    if (_console.CurrentIndex - i >= 0)
                     {
                         logText = logText + (_console.CurrentIndex + 1 - i) + " / " + _console.LogList.Count + ":\t" + _console.LogList[_console.CurrentIndex - i] + '\n';
                     }

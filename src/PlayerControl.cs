@@ -52,7 +52,7 @@ public class PlayerControl : MonoBehaviour
             if (moveHorizontal != 0 || moveVertical != 0)
                 playerRigidbody.rotation = -Mathf.Atan2(moveHorizontal, moveVertical) * 180 / Mathf.PI;
 
-            if (Input.GetKeyDown("joystick " + ControlerInCharge + " button 0"))
+            if (Input.GetKeyDown("joystick " + ControlerInCharge + " button 0") || Input.GetKeyDown(KeyCode.Alpha0 + ControlerInCharge))
             {
                 RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position - transform.right * 0.4f, (Vector2)transform.up, 1f, 1 << LayerMask.NameToLayer("PLAYERS"));
 

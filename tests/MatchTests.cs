@@ -23,6 +23,8 @@ public class MatchTests
         Assert.True(pushed.GetComponent<Rigidbody2D>().velocity.y > 0);
         Assert.Equal(Vector2.zero, Play.Bodies()[1].GetComponent<Rigidbody2D>().velocity);
         Assert.Contains("sound: capped hurt/hurt_1", Play.Logs);
+        Play.Type("press Alpha" + Play.Bodies()[1].GetComponent<PlayerControl>().ControlerInCharge);
+        Assert.True(Play.Bodies()[3].GetComponent<Rigidbody2D>().velocity.y > 0);
 
         string key = new[] { "D", "L", "RightArrow", "Keypad6" }[Play.Bodies()[3].GetComponent<PlayerControl>().ControlerInCharge - 1];
         Play.Type("hold " + key, "wait 0.2", "release " + key);

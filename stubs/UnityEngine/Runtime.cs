@@ -17,7 +17,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         A, D, I, J, K, L, S, W,
-        Alpha1, Alpha2, Alpha3, Alpha4,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4,
         LeftArrow, RightArrow, UpArrow, DownArrow,
         Keypad4, Keypad5, Keypad6, Keypad8,
         Space

@@ -131,16 +131,16 @@ public class MenuSelect : MonoBehaviour {
 			if (Singleton.GameManager.IsPlayerInGame(playerIndexMinus+1))
 			{
             	//------horizontal move keyboard
-				int joyK=ControlHelper.GetHorizontalJoypadRaw(playerIndexMinus+1)!=0 ? ControlHelper.GetHorizontalJoypadRaw(playerIndexMinus+1) : 0;
+				int joyHorizontal=ControlHelper.GetHorizontalJoypadRaw(playerIndexMinus+1);
 				// Keyboard input wins; the stick's raw value is used only when no key is held.
-				int kbK=ControlHelper.GetHorizontalKeyboardValue(playerIndexMinus+1)!=0 ? ControlHelper.GetHorizontalKeyboardValue(playerIndexMinus+1) : joyK;
+				int moveHorizontal=ControlHelper.GetHorizontalKeyboardValue(playerIndexMinus+1)!=0 ? ControlHelper.GetHorizontalKeyboardValue(playerIndexMinus+1) : joyHorizontal;
             	// Horizontal and vertical share the lock, so a diagonal moves one axis per step,
             	// horizontal first.
-            	if (kbK!=0 && isAxisInUse[playerIndexMinus]==false)
+            	if (moveHorizontal!=0 && isAxisInUse[playerIndexMinus]==false)
             	{
 					isAxisInUse[playerIndexMinus]=true;
 					int minCol=selectorPlayerIndex[playerIndexMinus,1];
-					minCol=minCol+kbK;
+					minCol=minCol+moveHorizontal;
 					minCol=Mathf.Clamp(minCol,0,(cols-1));
 					selectorPlayerIndex[playerIndexMinus,1]=minCol;
 					Transform selT=PlayersSelector[playerIndexMinus].transform;
@@ -151,15 +151,15 @@ public class MenuSelect : MonoBehaviour {
 					StartCoroutine(RealeaseAxis(playerIndexMinus));
 				}
             	//------verical move keyboard
-				int joyL=ControlHelper.GetVerticalJoypadRaw(playerIndexMinus+1)!=0 ? ControlHelper.GetVerticalJoypadRaw(playerIndexMinus+1) : 0;
-				int kbL=ControlHelper.GetVerticalKeyboardValue(playerIndexMinus+1)!=0 ? ControlHelper.GetVerticalKeyboardValue(playerIndexMinus+1) : joyL;
-            	if (kbL!=0 && isAxisInUse[playerIndexMinus]==false)
+				int joyVertical=ControlHelper.GetVerticalJoypadRaw(playerIndexMinus+1);
+				int moveVertical=ControlHelper.GetVerticalKeyboardValue(playerIndexMinus+1)!=0 ? ControlHelper.GetVerticalKeyboardValue(playerIndexMinus+1) : joyVertical;
+            	if (moveVertical!=0 && isAxisInUse[playerIndexMinus]==false)
             	{
 					isAxisInUse[playerIndexMinus]=true;
 					int minRow=selectorPlayerIndex[playerIndexMinus,0];
 					// Up reads as +1 and lowers the row, since row 0 is the top line, drawn at
 					// selectorOne.y.
-					minRow=minRow-kbL;
+					minRow=minRow-moveVertical;
 					minRow=Mathf.Clamp(minRow,0,(rows-1));
 					selectorPlayerIndex[playerIndexMinus,0]=minRow;
 					Transform selT=PlayersSelector[playerIndexMinus].transform;
@@ -175,7 +175,7 @@ public class MenuSelect : MonoBehaviour {
 			KeyCode kc=keycodes[playerIndexMinus];
 			if (Input.GetKeyDown(kc) || Input.GetKeyDown("joystick "+(playerIndexMinus+1)+" button 0"))
 			{
-				if (Singleton.GameManager.IsPlayerInGame((playerIndexMinus+1)))
+				if (Singleton.GameManager.IsPlayerInGame(playerIndexMinus+1))
 				{
 					int charIndex=GetCharacterIndex(playerIndexMinus);
 					// A cell already confirmed by another player cannot be taken again; the player

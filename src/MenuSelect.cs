@@ -36,8 +36,8 @@ public class MenuSelect : MonoBehaviour {
 	/// <summary>
 	/// Per-player lock that allows one cursor step per 0.2 seconds, shared by both axes.
 	/// </summary>
-	private bool[] isAxisInUse = new bool[4];
-	private bool[] playerConfirmed = new bool[4];
+	private bool[] isAxisInUse = new bool[GameManager.MaxPlayersCount];
+	private bool[] playerConfirmed = new bool[GameManager.MaxPlayersCount];
 
 	KeyCode[] keycodes = new KeyCode[4]{KeyCode.Alpha1, KeyCode.Alpha2, KeyCode.Alpha3, KeyCode.Alpha4 };
 
@@ -76,7 +76,7 @@ public class MenuSelect : MonoBehaviour {
         {
             int currentPlayerCount = Singleton.GameManager.GetPlayerCount();
             // Team mode needs all four players joined and chosen before team assignment.
-            if (currentPlayerCount == 4 && currentPlayerCount == GetChosenCharactersCount())
+            if (currentPlayerCount == GameManager.MaxPlayersCount && currentPlayerCount == GetChosenCharactersCount())
             {
                 Singleton.ScenesManager.ChangeToScene(ScenesManager.ESceneType.SCENE_SELECT_TEAM, true);
             }

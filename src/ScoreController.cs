@@ -29,7 +29,7 @@ public class ScoreController : MonoBehaviour
 
         resultsList = new List<Results>();
 
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < GameManager.MaxPlayersCount; ++i)
         {
             if (Singleton.GameManager.IsPlayerInGame(i + 1))
             {

@@ -18,7 +18,7 @@ public class ScoresScript : MonoBehaviour {
     void Awake()
     {
         List<GameObject> scoreSlots = new List<GameObject>();
-        List<ScoreController.Results> results = new List<ScoreController.Results>();
+        List<ScoreController.Results> results;
 
         int min = 100;
         int minIndex = 0;
@@ -68,13 +68,13 @@ public class ScoresScript : MonoBehaviour {
             if (team1 <= team2)
             {
                 scoreSlots[0].GetComponent<PlayerPortrait>().PlayerBadge.SetActive(true);
-                scoreSlots[0].gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                scoreSlots[0].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                 
             }
             else
             {
                 scoreSlots[2].GetComponent<PlayerPortrait>().PlayerBadge.SetActive(true);
-                scoreSlots[2].gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);   
+                scoreSlots[2].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);   
             }
 
         }
@@ -102,7 +102,7 @@ public class ScoresScript : MonoBehaviour {
             }
 
             scoreSlots[minIndex].GetComponent<PlayerPortrait>().PlayerBadge.SetActive(true);
-            scoreSlots[minIndex].gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            scoreSlots[minIndex].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         }
 
         SoundManager.PlaySFX("victory_cheer");

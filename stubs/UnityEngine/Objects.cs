@@ -51,7 +51,6 @@ namespace UnityEngine
 
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name)
         {

@@ -205,13 +205,12 @@ public class GameManager
 	}
 	public int SetPlayerTeam(int player, int teamOffset)
 	{
-		int team;	
-		team = playerInTeam[player];
+		int team = playerInTeam[player];
 		team += teamOffset;
 		if(team == 0)
 			team += teamOffset;
 		
-		team=(int)Mathf.Clamp(team,-1, 1);
+		team=Mathf.Clamp(team,-1, 1);
 
 		playerInTeam[player] = team;
 		return team;	

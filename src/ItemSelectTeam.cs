@@ -25,6 +25,6 @@ public class ItemSelectTeam : MonoBehaviour
         Debug.Log("init wiht playerId " + playerId);
         string name = Singleton.GameManager.GetPlayerName(playerId);
         playerName.text = name;
-        playerImage.GetComponent<Image>().overrideSprite = (Sprite)Resources.Load(Singleton.GameManager.GetPlayerPortraitSpritePath(name), typeof(Sprite));
+        playerImage.overrideSprite = (Sprite)Resources.Load(Singleton.GameManager.GetPlayerPortraitSpritePath(name), typeof(Sprite));
     }
 }

@@ -54,7 +54,7 @@ public class PlayerControl : MonoBehaviour
 
             if (Input.GetKeyDown("joystick " + ControlerInCharge + " button 0") || Input.GetKeyDown(KeyCode.Alpha0 + ControlerInCharge))
             {
-                RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position - transform.right * 0.4f, (Vector2)transform.up, 1f, 1 << LayerMask.NameToLayer("PLAYERS"));
+                RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position - transform.right * 0.4f, transform.up, 1f, 1 << LayerMask.NameToLayer("PLAYERS"));
 
                 for (int i = 0; i < hits.Length; i++)
                 {
@@ -76,7 +76,7 @@ public class PlayerControl : MonoBehaviour
 
                 }
 
-                RaycastHit2D[] hits2 = Physics2D.RaycastAll(transform.position + transform.right * 0.4f, (Vector2)transform.up, 1f, 1 << LayerMask.NameToLayer("PLAYERS"));
+                RaycastHit2D[] hits2 = Physics2D.RaycastAll(transform.position + transform.right * 0.4f, transform.up, 1f, 1 << LayerMask.NameToLayer("PLAYERS"));
 
                 for (int i = 0; i < hits2.Length; i++)
                 {

@@ -116,7 +116,7 @@ public class TimeMachine
 	{
 		get
 		{
-			DebugUtils.Assert(!(stopwatchStart == null),"Time not initialized");
+			DebugUtils.Assert(stopwatchStart != null,"Time not initialized");
 			return stopwatchStart.ElapsedMilliseconds/ 1000.0f;
 		}
 	}

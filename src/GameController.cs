@@ -174,14 +174,14 @@ public class GameController : MonoBehaviour
     void RandomizeControls()
     {
       
-        List<int> temp = Singleton.GameManager.ActivePlayers;
+        List<int> controlsLeft = Singleton.GameManager.ActivePlayers;
         int max = Singleton.GameManager.GetPlayerCount();
 
         for (int i = 0; i < max; i++)
         {
             int index = Random.Range(0, max - i);
-            Players[i].GetComponent<PlayerControl>().SetNewControls(temp[index]);
-            temp.RemoveAt(index);
+            Players[i].GetComponent<PlayerControl>().SetNewControls(controlsLeft[index]);
+            controlsLeft.RemoveAt(index);
 
         }
 

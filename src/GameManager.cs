@@ -270,15 +270,15 @@ public class GameManager
 
 	public void SortPlayersForTeamplay()
 	{
-		int isTeamOne = this.GetPlayersTeam(activePlayers[activePlayers.Count-1]);
+		int nextTeam = this.GetPlayersTeam(activePlayers[activePlayers.Count-1]);
 
 		for(int i = activePlayers.Count-2; i>=0; i--)
 		{
-			if(GetPlayersTeam(activePlayers[i]) == isTeamOne)
+			if(GetPlayersTeam(activePlayers[i]) == nextTeam)
 			{
 				Swap(i, i-1);
 			}
-			isTeamOne = GetPlayersTeam(activePlayers[i]);
+			nextTeam = GetPlayersTeam(activePlayers[i]);
 		}
 
 	}

@@ -30,7 +30,7 @@ public class ScenesManager
 	
 	public EApplicationLaunchType ApplicationLaunchType { get; private set; }
 	
-	private LoadingScreenScript loadingScreenPrefab;
+	private LoadingScreenScript loadingScreen;
 	
 	private ESceneType _currentScene;
 	private ESceneType _sceneToLoad;
@@ -44,24 +44,24 @@ public class ScenesManager
 	
 	private void InitializeLoadingScreen()
 	{
-		loadingScreenPrefab = GameObject.Find("LoadingScreen").GetComponent<LoadingScreenScript>();
-		loadingScreenPrefab.gameObject.SetActive(false);
+		loadingScreen = GameObject.Find("LoadingScreen").GetComponent<LoadingScreenScript>();
+		loadingScreen.gameObject.SetActive(false);
 	}
 
 	private void ShowLoadingScreen()
 	{
-		loadingScreenPrefab.gameObject.SetActive(true);
+		loadingScreen.gameObject.SetActive(true);
 		SetLoadingProgress(0f);
 	}
 
 	private void HideLoadingScreen()
 	{
-		loadingScreenPrefab.gameObject.SetActive(false);
+		loadingScreen.gameObject.SetActive(false);
 	}
 
 	private void SetLoadingProgress(float progress)
 	{
-		loadingScreenPrefab.SetProgressText(((int)Mathf.Clamp(progress * 100f, 0f, 100f)).ToString() + "%");
+		loadingScreen.SetProgressText(((int)Mathf.Clamp(progress * 100f, 0f, 100f)).ToString() + "%");
 	}
 
 	private void FillDictionary()
@@ -79,7 +79,7 @@ public class ScenesManager
 		InitializeLoadingScreen();
 		ShowLoadingScreen();
 		FillDictionary();
-		loadingScreenPrefab.WaitForPressMode();
+		loadingScreen.WaitForPressMode();
 	}
 
 	public void OnApplicationPause(bool pause)
@@ -108,7 +108,7 @@ public class ScenesManager
 			_sceneLoadOperation = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 			_sceneLoadOperation.allowSceneActivation = true;
 			ShowLoadingScreen();
-			loadingScreenPrefab.ProgressMode();
+			loadingScreen.ProgressMode();
 			if (unloadPrevious)
 			{
 				if (_currentScene != ESceneType.SCENE_GLOBAL_ONLY)

@@ -100,7 +100,7 @@ public class ErrorHandler
 
         if ((_maskScreen & LogTypeMask.WARNING) < (maskScreen & LogTypeMask.WARNING))
         {
-            logHandler[(int)LogType.Warning] += AppendToScreen; ;
+            logHandler[(int)LogType.Warning] += AppendToScreen;
         }
         else if ((_maskScreen & LogTypeMask.WARNING) > (maskScreen & LogTypeMask.WARNING))
         {

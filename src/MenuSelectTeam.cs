@@ -19,7 +19,7 @@ public class MenuSelectTeam : MonoBehaviour
         for (int playerIndexMinus = 0; playerIndexMinus < items.Length; playerIndexMinus++)
         {
             // Cards are matched to players by position, so card 0 belongs to player 1.
-            items[playerIndexMinus].init((playerIndexMinus + 1));
+            items[playerIndexMinus].init(playerIndexMinus + 1);
         }
     }
 
